@@ -10,9 +10,9 @@ namespace PivotTableSvcAddIn
     public class MyService : IMyService
     {
 
-        public delegate void DisplayDeletage(string msg);
-        public DisplayDeletage DisplayInfoHandler;
-        public DisplayDeletage DisplayErrorHandler;
+        public delegate void DisplayDelegate(string msg);
+        public DisplayDelegate DisplayInfoHandler;
+        public DisplayDelegate DisplayErrorHandler;
 
         /// <summary>
         /// Test function

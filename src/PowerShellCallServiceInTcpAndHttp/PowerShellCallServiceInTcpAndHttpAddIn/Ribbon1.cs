@@ -64,8 +64,8 @@ namespace PivotTableSvcAddIn {
                 //Initiate service 
                 svc = new MyService();
                 //Dependency injection to service class from UI 
-                svc.DisplayInfoHandler = new MyService.DisplayDeletage(DisplayInfoFunc);
-                svc.DisplayErrorHandler = new MyService.DisplayDeletage(DisplayErrorFunc);
+                svc.DisplayInfoHandler = new MyService.DisplayDelegate(DisplayInfoFunc);
+                svc.DisplayErrorHandler = new MyService.DisplayDelegate(DisplayErrorFunc);
                 //initiate host 
                 host = new WebServiceHost(svc,new Uri(txtHttp.Text));
                 host.Description.Behaviors.Add(new ServiceThrottlingBehavior()
