@@ -124,7 +124,7 @@ namespace PivotTableSvcAddIn {
         }
         void DisplayErrorFunc(string msg)
         {
-            this.lblError.Label = "LastError: " + msg + " @ " + DateTime.Now.ToShortTimeString(); ;
+            this.lblError.Label = "LastError: " + msg + " @ " + DateTime.Now.ToShortTimeString();
         }
     }
 }
