@@ -36,24 +36,24 @@ namespace PivotTableSvcAddIn
         /// <returns></returns>
         public List<String> ExcelInfo(string name)
         {
-            List<String> foo = new List<string>();
+            List<String> info = new List<string>();
 
             DisplayInfoHandler("ExcelInfo/" + name);
 
-            foo.Add("Excel Workbook Info..." + DateTime.Now.ToString());
+            info.Add("Excel Workbook Info..." + DateTime.Now.ToString());
 
             try
             {
-                foo.Add("Book = " + Globals.ThisAddIn.Application.ActiveWorkbook.Name);
+                info.Add("Book = " + Globals.ThisAddIn.Application.ActiveWorkbook.Name);
 
                 for (int w = 1; w <= Globals.ThisAddIn.Application.ActiveWorkbook.Sheets.Count; w++)
                 {
-                    foo.Add("Sheet = " + Globals.ThisAddIn.Application.ActiveWorkbook.Sheets[w].Name);
+                    info.Add("Sheet = " + Globals.ThisAddIn.Application.ActiveWorkbook.Sheets[w].Name);
 
                     int c = 1;
                     while (Globals.ThisAddIn.Application.ActiveWorkbook.Sheets[w].PivotTables.Count >= c)
                     {
-                        foo.Add(" ... PivotTable = " + Globals.ThisAddIn.Application.ActiveWorkbook.Sheets[w].PivotTables[c].Name);
+                        info.Add(" ... PivotTable = " + Globals.ThisAddIn.Application.ActiveWorkbook.Sheets[w].PivotTables[c].Name);
                         c++;
                     }
                 }
@@ -61,10 +61,10 @@ namespace PivotTableSvcAddIn
 
                 for (int w = 1; w <= Globals.ThisAddIn.Application.ActiveWorkbook.SlicerCaches.Count; w++)
                 {
-                    foo.Add("Slicer = " + Globals.ThisAddIn.Application.ActiveWorkbook.SlicerCaches[w].Name);
+                    info.Add("Slicer = " + Globals.ThisAddIn.Application.ActiveWorkbook.SlicerCaches[w].Name);
 
                     for (int x = 1; x <= Globals.ThisAddIn.Application.ActiveWorkbook.SlicerCaches[w].PivotTables.Count; x++)
-                        foo.Add(" ... PivotTable = " + Globals.ThisAddIn.Application.ActiveWorkbook.SlicerCaches[w].PivotTables[x].Name);
+                        info.Add(" ... PivotTable = " + Globals.ThisAddIn.Application.ActiveWorkbook.SlicerCaches[w].PivotTables[x].Name);
                 }
             }
             catch (Exception e)
@@ -72,7 +72,7 @@ namespace PivotTableSvcAddIn
                 DisplayErrorHandler("ExcelInfo/" + e.Message);
             }
 
-            return foo;
+            return info;
 
         }
 
@@ -83,7 +83,7 @@ namespace PivotTableSvcAddIn
         /// <returns></returns>
         public List<String> GetSlicerItems(string name)
         {
-            List<String> foo = new List<string>();
+            List<String> captions = new List<string>();
 
             DisplayInfoHandler("GetSlicerItems/" + name);
 
@@ -91,7 +91,7 @@ namespace PivotTableSvcAddIn
             {
                 for (int v = 1; v <= Globals.ThisAddIn.Application.ActiveWorkbook.SlicerCaches[name].SlicerCacheLevels[1].SlicerItems.Count; v++)
                 {
-                    foo.Add(Globals.ThisAddIn.Application.ActiveWorkbook.SlicerCaches[name].SlicerCacheLevels[1].SlicerItems[v].Caption);
+                    captions.Add(Globals.ThisAddIn.Application.ActiveWorkbook.SlicerCaches[name].SlicerCacheLevels[1].SlicerItems[v].Caption);
                 }
             }
             catch (Exception e)
@@ -99,7 +99,7 @@ namespace PivotTableSvcAddIn
                 DisplayErrorHandler("GetSlicerItems/" + e.Message);
             }
 
-            return foo;
+            return captions;
 
         }
 
@@ -128,12 +128,12 @@ namespace PivotTableSvcAddIn
 
                     List<string> names = new List<string>();
 
-                    string fdil = "~" + filter + "~";
+                    string delimitedFilter = "~" + filter + "~";
 
                     for (int v = 1; v <= Globals.ThisAddIn.Application.ActiveWorkbook.SlicerCaches[name].SlicerCacheLevels[1].SlicerItems.Count; v++)
                     {
                         string itemfilter = "~" + Globals.ThisAddIn.Application.ActiveWorkbook.SlicerCaches[name].SlicerCacheLevels[1].SlicerItems[v].Caption + "~";
-                        if (fdil.Contains(itemfilter))
+                        if (delimitedFilter.Contains(itemfilter))
                         {
                             names.Add(Globals.ThisAddIn.Application.ActiveWorkbook.SlicerCaches[name].SlicerCacheLevels[1].SlicerItems[v].Name);
                         }
@@ -162,14 +162,14 @@ namespace PivotTableSvcAddIn
         /// <returns></returns>
         public List<String> GetPivotTable(string sheetname, string tablename, string delimiter)
         {
-            List<String> foo = new List<string>();
+            List<String> rows = new List<string>();
 
             DisplayInfoHandler("GetPivotTable/" + sheetname + "/" + tablename);
 
             try
             {
-                var rint = Globals.ThisAddIn.Application.ActiveWorkbook.Sheets[sheetname].PivotTables[tablename].TableRange1.Address;
-                var prange = Globals.ThisAddIn.Application.ActiveWorkbook.Sheets[sheetname].Range(rint);
+                var address = Globals.ThisAddIn.Application.ActiveWorkbook.Sheets[sheetname].PivotTables[tablename].TableRange1.Address;
+                var prange = Globals.ThisAddIn.Application.ActiveWorkbook.Sheets[sheetname].Range(address);
                 foreach(var prow in prange.Rows)
                 {
                     string row = "";
@@ -179,7 +179,7 @@ namespace PivotTableSvcAddIn
                         row += ((first) ? "" : delimiter) + cell.Text;
                         first = false;
                     }
-                    foo.Add(row);
+                    rows.Add(row);
                 }
             }
             catch (Exception e)
@@ -187,7 +187,7 @@ namespace PivotTableSvcAddIn
                 DisplayErrorHandler("GetPivotTable/" + e.Message);
             }
 
-            return foo;
+            return rows;
         }
     }
 }
